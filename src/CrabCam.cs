@@ -22,12 +22,12 @@ public class CrabCam : MonoBehaviour
     {
         // adjust is added to the player position, so this compares the camera against the offset
         // target, not the player itself.
-        return Mathf.Abs(transform.position.x - camTarget.position.x + adjust.x) > margin.x;
+        return Mathf.Abs(transform.position.x - (camTarget.position.x + adjust.x)) > margin.x;
     }
 
     bool CheckYMargin()
     {
-        return Mathf.Abs(transform.position.y - camTarget.position.y + adjust.y) > margin.y;
+        return Mathf.Abs(transform.position.y - (camTarget.position.y + adjust.y)) > margin.y;
     }
 
     // Update is called once per frame
@@ -35,6 +35,7 @@ public class CrabCam : MonoBehaviour
     {
         if(camTarget != null)
         {
+            target = transform.position;
             if(CheckXMargin())
             {
                 // Lerp by smooth * deltaTime moves a fraction of the gap per frame; smooth 2 at 60

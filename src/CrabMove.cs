@@ -116,7 +116,7 @@ public class CrabMove : MonoBehaviour
             amount++;
         }
 
-        if (Physics2D.OverlapCircle(groundCheckTransforms[0].position, groundCheckRadius, ground) != null)
+        if (Physics2D.OverlapCircle(groundCheckTransforms[1].position, groundCheckRadius, ground) != null)
         {
             amount++;
         }

@@ -63,6 +63,7 @@ public class PauseAndRespawn : MonoBehaviour
     {
         deathScreen.gameObject.SetActive(true);
         Pause();
+        dead = true;
     }
     public void ActivatePauseMenu()
     {
@@ -87,8 +88,7 @@ public class PauseAndRespawn : MonoBehaviour
         // Restarting the wave timer gives a full interval before the next wave after respawning.
         wSystem.lastTime = Time.time;
         
-        // The camera is moved here, but CrabCam keeps its own target and overwrites the position
-        // on its next Update.
+        // The camera is moved here, and CrabCam follows on from this position.
         Camera.main.transform.position = checkPoints[currentCheckPoint].position;
         // The root is moved and both it and the crab child get zero velocity, so no momentum
         // carries over.
@@ -123,6 +123,7 @@ public class PauseAndRespawn : MonoBehaviour
     /// </summary>
     public void ChangeScene(int level)
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(level);
     }
 }

@@ -19,9 +19,8 @@ public class Squipt : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Color takes 0 to 1 channels, so values of 180 to 255 all clamp to full white with full
-        // alpha.
-        GetComponent<SpriteRenderer>().color = new Color(Random.Range(180.0f, 255.0f), Random.Range(180.0f, 255.0f), Random.Range(180.0f, 255.0f), 255.0f);
+        // Color takes 0 to 1 channels, so 180 to 255 is scaled down, with full alpha.
+        GetComponent<SpriteRenderer>().color = new Color(Random.Range(180.0f, 255.0f) / 255, Random.Range(180.0f, 255.0f) / 255, Random.Range(180.0f, 255.0f) / 255, 1.0f);
         anim = GetComponentInChildren<Animator>();
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
         anim.SetFloat("Speed", 1);
