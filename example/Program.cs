@@ -17,6 +17,12 @@ public static class Program
     static PauseAndRespawn flow;
     static Transform far, near;
 
+    static Program()
+    {
+        SceneManager.builders[0] = BuildMenu;
+        SceneManager.builders[1] = BuildLevel;
+    }
+
     public static void Main()
     {
         Load(0);
@@ -33,8 +39,6 @@ public static class Program
     /// </summary>
     public static void Load(int index)
     {
-        SceneManager.builders[0] = BuildMenu;
-        SceneManager.builders[1] = BuildLevel;
         Input.Hold(0, 0, false, false, new Vector3(0, 0, 0));
         SceneManager.LoadScene(index);
         Application.RunFrame();

@@ -272,7 +272,7 @@ public class GameTests
     public void CheckPointClaimedOnce()
     {
         Scene(1);
-        Program.Run("150 Horizontal=1");
+        Program.Run("120 Horizontal=1");
         PauseAndRespawn flow = Find<PauseAndRespawn>();
         Assert.Equal(1, flow.currentCheckPoint);
         Assert.True(Find<CheckPoint>().GetComponentInChildren<Animator>().GetBool("Open"));
@@ -325,7 +325,7 @@ public class GameTests
     public void RetryRespawnsAtTheLastCheckPointAndClearsEnemies()
     {
         Scene(1);
-        Program.Run("150 Horizontal=1");
+        Program.Run("120 Horizontal=1");
         Spawn(1, 12);
         Program.Run("1 Pause");
         Program.Run("click Retry");

@@ -139,7 +139,7 @@ namespace UnityEngine
             Send("Update");
             foreach (Coroutine coroutine in Coroutine.running.ToList())
             {
-                if (Time.time >= coroutine.until && Coroutine.running.Contains(coroutine))
+                if (Time.time >= coroutine.until)
                 {
                     coroutine.Step();
                 }
