@@ -94,13 +94,12 @@ public class CrabMove : MonoBehaviour
         {
             source.Play();
             lastShot = Time.time;
-            Instantiate(bullet, transform.position, Quaternion.identity);
+            GameObject shot = Instantiate(bullet, transform.position, Quaternion.identity);
             // Aim direction toward the mouse, capped at length 1; aiming very near the crab gives
             // a shorter vector and a slower bullet.
-            Vector2 direction = Vector3.ClampMagnitude(Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position, 1);
-            // Sets velocity on the last object returned for the Bullet tag, taken as the one just
-            // spawned.
-            GameObject.FindGameObjectsWithTag("Bullet")[GameObject.FindGameObjectsWithTag("Bullet").Length - 1].GetComponent<Rigidbody2D>().velocity = (Vector2) direction * bulletSpeed;
+            Vector2 direction = Vector3.ClampMagnitude((Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position), 1);
+            // Sets velocity on the bullet just spawned.
+            shot.GetComponent<Rigidbody2D>().velocity = (Vector2) direction * bulletSpeed;
         }
     }
 

@@ -44,13 +44,12 @@ public class Squipt : MonoBehaviour
 
             if (transform.position.x > player.position.x)
             {
-                // The third component is taken from position.z, so the scale z tracks the object's
-                // depth.
-                transform.localScale = new Vector3(-1, transform.localScale.y, transform.position.z);
+                // Only x flips to face the player; the y and z scale stay.
+                transform.localScale = new Vector3(-1, transform.localScale.y, transform.localScale.z);
             }
             else
             {
-                transform.localScale = new Vector3(1, transform.localScale.y, transform.position.z);
+                transform.localScale = new Vector3(1, transform.localScale.y, transform.localScale.z);
             }
         }
     }

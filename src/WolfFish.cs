@@ -40,12 +40,12 @@ public class WolfFish : MonoBehaviour
 
             if (transform.position.x > player.position.x)
             {
-                // Faces left when the player is to the left; scale z takes position.z.
-                transform.localScale = new Vector3(-1, transform.localScale.y, transform.position.z);
+                // Faces left when the player is to the left.
+                transform.localScale = new Vector3(-1, transform.localScale.y, transform.localScale.z);
             }
             else
             {
-                transform.localScale = new Vector3(1, transform.localScale.y, transform.position.z);
+                transform.localScale = new Vector3(1, transform.localScale.y, transform.localScale.z);
             }
         }
     }

@@ -122,6 +122,7 @@ public class GameTests
         Vector2 velocity = Tagged("Bullet").Single().GetComponent<Rigidbody2D>().velocity;
         Assert.True(velocity.x > 0);
         Assert.Equal(velocity.x, velocity.y, 4);
+        Assert.Equal(10, velocity.magnitude, 2);
         Assert.True(player.GetComponent<AudioSource>().isPlaying);
         Program.Run("45");
         Assert.Single(Tagged("Bullet"));
