@@ -59,15 +59,15 @@ public class Squipt : MonoBehaviour
     /// </summary>
     void move2Target(Vector2 target, float move2TargetSpeed)
     {
-        float signOfAngle, finalAngle, xIncrease, yIncrease;
+        float angleToX, angleToY, newX, newY;
 
         // Angles against +x and +y are unsigned, but their cosines are the signed x and y parts of
         // the unit direction, e.g. target at (3,4) gives 0.6 and 0.8.
-        signOfAngle = Vector2.Angle(new Vector2(target.x - transform.position.x, target.y - transform.position.y), new Vector2(1, 0));
-        finalAngle = Vector2.Angle(new Vector2(target.x - transform.position.x, target.y - transform.position.y), new Vector2(0, 1));
-        xIncrease = (transform.position.x + (Mathf.Cos(signOfAngle * Mathf.Deg2Rad) * move2TargetSpeed * Time.deltaTime));
-        yIncrease = (transform.position.y + (Mathf.Cos(finalAngle * Mathf.Deg2Rad) * move2TargetSpeed * Time.deltaTime));
-        transform.position = new Vector3(xIncrease, yIncrease, transform.position.z);
+        angleToX = Vector2.Angle(new Vector2(target.x - transform.position.x, target.y - transform.position.y), new Vector2(1, 0));
+        angleToY = Vector2.Angle(new Vector2(target.x - transform.position.x, target.y - transform.position.y), new Vector2(0, 1));
+        newX = (transform.position.x + (Mathf.Cos(angleToX * Mathf.Deg2Rad) * move2TargetSpeed * Time.deltaTime));
+        newY = (transform.position.y + (Mathf.Cos(angleToY * Mathf.Deg2Rad) * move2TargetSpeed * Time.deltaTime));
+        transform.position = new Vector3(newX, newY, transform.position.z);
     }
 
 
