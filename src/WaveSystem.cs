@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Spawns a wave ahead of the player every intervalVar + intervalBase seconds, since variable stays
-/// 1.
+/// Spawns a wave ahead of the player every intervalVar + intervalBase seconds, since
+/// intervalVarFactor stays 1.
 /// </summary>
 public class WaveSystem : MonoBehaviour
 {
@@ -11,7 +11,7 @@ public class WaveSystem : MonoBehaviour
 
     public float intervalBase;
     public float intervalVar;
-    float variable = 1;
+    float intervalVarFactor = 1;
     public float spawnDistance;
     public float lastTime;
 
@@ -27,7 +27,7 @@ public class WaveSystem : MonoBehaviour
     void Update()
     {
         // With base 5, var 2 and lastTime 10, the next wave spawns after time 17.
-        if (intervalVar * variable + intervalBase + lastTime < Time.time)
+        if (intervalVar * intervalVarFactor + intervalBase + lastTime < Time.time)
         {
             // Spawned spawnDistance to the right at the player's height, at z 0.
             Instantiate(wave, new Vector3(player.position.x + spawnDistance, 
