@@ -99,7 +99,7 @@ public class CrabMove : MonoBehaviour
             // a shorter vector and a slower bullet.
             Vector2 direction = Vector3.ClampMagnitude((Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position), 1);
             // Sets velocity on the bullet just spawned.
-            shot.GetComponent<Rigidbody2D>().velocity = (Vector2) direction * bulletSpeed;
+            shot.GetComponent<Rigidbody2D>().velocity = direction * bulletSpeed;
         }
     }
 
@@ -128,7 +128,7 @@ public class CrabMove : MonoBehaviour
     /// </summary>
     Vector2 FindRight()
     {
-        return (Vector2) right.position - (Vector2) transform.position;
+        return right.position - transform.position;
     }
     public void Die()
     {
